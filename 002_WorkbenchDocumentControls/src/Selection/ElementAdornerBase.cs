@@ -61,9 +61,9 @@ namespace Workbench.DocumentControls.Selection
 
         protected ElementAdornerBase(UIElement adornedElement, double scale, ThumbVisibility thumbVisibility)
             : base(adornedElement) {
-            // Thumb styles are looked up as resources from this adorner, so they must be reachable
-            // from its resource scope.
-            var thumbStyles = new ThumbStyles(this);
+            // Thumb styles are looked up as resources from the adorned element, because the new
+            // adorner is in no tree yet; they must be reachable from the element's resource scope.
+            var thumbStyles = new ThumbStyles((FrameworkElement)adornedElement);
 
             m_scale = scale;
             m_thumbVisibility = thumbVisibility;
