@@ -10,12 +10,12 @@ namespace CSharp.Framework
     public class TempFile
     {
         /// <param name="extension">The file's extension, with its dot.</param>
-        /// <param name="create">True creates the file empty at once, so that no one else takes the
-        /// name.</param>
-        public TempFile(string extension, bool create)
+        /// <param name="nameOnly">True gives only the free name, for a program that writes the file;
+        /// false also creates the file, empty.</param>
+        public TempFile(string extension, bool nameOnly)
         {
             File = new FileInfo(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension));
-            if (create)
+            if (!nameOnly)
             {
                 File.Create().Dispose();
             }

@@ -79,7 +79,7 @@ namespace CSharp.Raster
 
         internal static Tiff Open(FileInfo fileInfo)
         {
-            var tiff = fileInfo.Exists ? Tiff.Open(fileInfo.FullName, "r") : null;
+            var tiff = File.Exists(fileInfo.FullName) ? Tiff.Open(fileInfo.FullName, "r") : null;
             if (tiff == null)
             {
                 throw new LoadException("Not a readable TIFF file: " + fileInfo.FullName);

@@ -77,7 +77,7 @@ namespace Workbench.View
         {
             if (m_documentControl.Document != null)
             {
-                m_documentControl.NavigateTo(0, new ZoomTarget(ZoomTarget.ZoomType.FitWidth));
+                m_documentControl.NavigateTo(0, new ZoomTarget(ZoomTarget.ZoomType.PageWidth));
             }
         }
 
@@ -85,7 +85,7 @@ namespace Workbench.View
         {
             if (m_documentControl.Document != null)
             {
-                m_documentControl.NavigateTo(0, new ZoomTarget(ZoomTarget.ZoomType.WholeDocument));
+                m_documentControl.NavigateTo(0, new ZoomTarget(ZoomTarget.ZoomType.WholePage));
             }
         }
 

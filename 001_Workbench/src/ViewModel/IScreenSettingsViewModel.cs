@@ -16,5 +16,6 @@ namespace Workbench.ViewModel
     bool UseSerpentine { get; set; }
     double Perturbation { get; set; }
     int DropCount { get; set; }
+    void InitFrom(IScreenSettingsViewModel source);
   }
 }
