@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Workbench.Translations.Properties;
@@ -114,6 +115,25 @@ namespace Workbench.Tests
             Assert.Contains("/Weights [ 0 0 7 0 0 3 5 1 0 ", eds.EDSParams);
             Assert.Contains("/Denominator 16\n  /UseSerpentine 1", eds.EDSParams);
             Assert.Contains("/DropSizes 3", eds.EDSParams);
+        }
+
+        [Fact]
+        public void CppAndEdsTextsWritePerturbationWithADecimalPointOnAnyMachine()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                var settings = new ScreenSettingsViewModel(m_dialogs) { Perturbation = 12.5 };
+
+                Assert.EndsWith("halftone.perturbation = 12.5;", settings.AsCppTxt());
+                Assert.Contains("perturbation\\cf2 = 12.5;", settings.AsCppRtf());
+                Assert.Contains("/Perturbation 12.5\n", settings.AsEdsParams());
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }

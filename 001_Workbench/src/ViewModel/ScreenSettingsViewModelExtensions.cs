@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Xml.Serialization;
 
@@ -61,9 +62,7 @@ namespace Workbench.ViewModel
                 cppCode += $"halftone.\\cf4 weights\\cf2[{idx}] = {viewModel.WeightMatrix.Weights[idx].Value} ";
             }
             cppCode += "halftone.\\cf4 useSerpentine\\cf2 = \\cf5 " + viewModel.UseSerpentine.ToString().ToLower() + ";\\cf2;\\par";
-            // N1 formats with the current culture, so the separators depend on the machine's
-            // locale.
-            cppCode += $"halftone.\\cf4 perturbation\\cf2 = {viewModel.Perturbation:N1};\\cf0\\f1\\fs22\\par";
+            cppCode += $"halftone.\\cf4 perturbation\\cf2 = {viewModel.Perturbation.ToString("N1", CultureInfo.InvariantCulture)};\\cf0\\f1\\fs22\\par";
 
             return cppCode;
         }
@@ -83,7 +82,7 @@ namespace Workbench.ViewModel
                 cppCode += $"halftone.weights[{idx}] = {viewModel.WeightMatrix.Weights[idx].Value}; ";
             }
             cppCode += "\nhalftone.useSerpentine = " + viewModel.UseSerpentine.ToString().ToLower() + ";";
-            cppCode += $"\nhalftone.perturbation = {viewModel.Perturbation:N1};";
+            cppCode += $"\nhalftone.perturbation = {viewModel.Perturbation.ToString("N1", CultureInfo.InvariantCulture)};";
 
             return cppCode;
         }
@@ -113,7 +112,7 @@ namespace Workbench.ViewModel
             var useSerpentine = viewModel.UseSerpentine ? "1" : "0";
             edsParams += "\n  /UseSerpentine " + useSerpentine;
 
-            edsParams += $"\n  /Perturbation {viewModel.Perturbation:N1}";
+            edsParams += $"\n  /Perturbation {viewModel.Perturbation.ToString("N1", CultureInfo.InvariantCulture)}";
 
             edsParams += $"\n  /DropSizes {viewModel.DropCount}";
 
