@@ -723,8 +723,9 @@ namespace Workbench.DocumentControls
         private void OnMouseWheelScroll(object sender, MouseWheelEventArgs e)
         {
             StopDragging();
-            // Without Ctrl the wheel keeps its normal scrolling; dragging still stops either way.
-            if (!KeyboardUtils.IsCtrlPressed)
+            // Without Ctrl, or without a document laid out to anchor on, the wheel keeps its normal
+            // scrolling; dragging still stops either way.
+            if (!KeyboardUtils.IsCtrlPressed || m_pageLayout == null)
             {
                 return;
             }
