@@ -31,7 +31,6 @@ namespace Workbench.DocumentControls
         private readonly IElementSelectionManager m_elementSelectionManager;
         private readonly List<ElementAdorner> m_elementAdorners = new List<ElementAdorner>();
         private DrawablePageUiSelectorAdornerBase m_selectorAdorner;
-        private IRenderHintSource m_renderHintSource;
 
         public event ShapeCreationAreaSelectedHandler ShapeCreationAreaSelected;
         public event EventHandler ShapeCreationCancelled;
@@ -45,26 +44,14 @@ namespace Workbench.DocumentControls
             Loaded += (sender, args) =>
             {
                 m_elementSelectionManager.SelectionChanged += OnSelectionChanged;
-                if (m_renderHintSource != null)
-                {
-                    m_renderHintSource.RenderHintChanged += OnRenderHintChanged;
-                }
+                DocumentControl.RenderHintChanged += OnRenderHintChanged;
                 UpdateElementAdorners();
             };
             Unloaded += (sender, args) =>
             {
                 m_elementSelectionManager.SelectionChanged -= OnSelectionChanged;
-                if (m_renderHintSource != null)
-                {
-                    m_renderHintSource.RenderHintChanged -= OnRenderHintChanged;
-                }
+                DocumentControl.RenderHintChanged -= OnRenderHintChanged;
             };
-        }
-
-        public override void Initialize(IDocument source, IBitmapProvider bitmapProvider, int pageIndex, IRenderHintSource renderHintSource = null)
-        {
-            base.Initialize(source, bitmapProvider, pageIndex, renderHintSource);
-            m_renderHintSource = renderHintSource;
         }
 
         /// <summary>
