@@ -33,9 +33,10 @@ namespace Workbench.ScreeningInterop
             var curves = curveData?.ToArray();
             var result = new Raster8Bit(raster.Width, raster.Height, raster.ChannelCount);
             var random = new Random(PerturbationSeed);
+            var data = m_screeningData;
             for (var channel = 0; channel < raster.ChannelCount; ++channel)
             {
-                ScreenChannel(raster, result, channel, GetCurve(curves, channel), random);
+                ScreenChannel(data, raster, result, channel, GetCurve(curves, channel), random);
             }
             return result;
         }
@@ -52,9 +53,8 @@ namespace Workbench.ScreeningInterop
             return curves.Skip(channel * 256).Take(256).ToArray();
         }
 
-        private void ScreenChannel(IRaster<byte> source, IRaster<byte> target, int channel, double[] curve, Random random)
+        private static void ScreenChannel(EdsData data, IRaster<byte> source, IRaster<byte> target, int channel, double[] curve, Random random)
         {
-            var data = m_screeningData;
             var width = source.Width;
             var step = 255.0 / data.dropCount;
             var maxShift = data.Perturbation * step / 2;
@@ -79,7 +79,7 @@ namespace Workbench.ScreeningInterop
                     var level = Math.Max(0, Math.Min(data.dropCount, (int)Math.Floor((value + shift) / step + 0.5)));
                     var output = Math.Round(level * step);
                     target[x, y, channel] = (byte)output;
-                    Diffuse(value - output, x, y, direction, errorRows, source.Height);
+                    Diffuse(data, value - output, x, y, direction, errorRows, source.Height);
                 }
                 Array.Clear(errors, 0, width);
             }
@@ -90,9 +90,8 @@ namespace Workbench.ScreeningInterop
         /// along; in the first row only the cells after the pixel column do. Error past an edge is
         /// dropped.
         /// </summary>
-        private void Diffuse(double error, int x, int y, int direction, double[][] errorRows, int height)
+        private static void Diffuse(EdsData data, double error, int x, int y, int direction, double[][] errorRows, int height)
         {
-            var data = m_screeningData;
             for (var r = 0; r < data.weightRows && y + r < height; ++r)
             {
                 var errors = errorRows[(y + r) % data.weightRows];
