@@ -1,4 +1,3 @@
-using System;
 using System.Windows;
 
 namespace Workbench.DocumentControls
@@ -10,17 +9,17 @@ namespace Workbench.DocumentControls
         }
 
         /// <summary>
-        /// Pages stand one margin apart from the top down, each centred in the wider of the viewport
-        /// and the widest page with its margins.
+        /// Pages stand one margin apart from the top down, each centred in the widest page with its
+        /// two margins; the scroll viewer centres that width in the viewport.
         /// </summary>
         protected override Rect CalcPageBounds(int pageIndex)
         {
             var size = PageSizeInLayout(pageIndex);
-            var width = Math.Max(ViewportSize.Width, GetMaxPageWidth() * Zoom + 2 * PageMargin);
+            var width = GetMaxPageWidth() * Zoom + 2 * PageMargin;
             var top = (pageIndex == 0 ? 0 : GetPageBounds(pageIndex - 1).Bottom) + PageMargin;
             return new Rect(new Point((width - size.Width) / 2, top), size);
         }
 
-        public override bool UsesViewportSize => true;
+        public override bool UsesViewportSize => false;
     }
 }
