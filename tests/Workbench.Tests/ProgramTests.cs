@@ -93,6 +93,9 @@ namespace Workbench.Tests
             Assert.True(appViewModel.IsScreeningApplied);
             Assert.Equal(new[] { "IsScreeningApplied" }, changed);
             Assert.Equal(1, visualsUpdated);
+
+            appViewModel.Document = new ScreenableImageDocument(CreateTiff(1), new EDSRasterScreener());
+            Assert.Equal(new[] { "IsScreeningApplied", "Document", "IsScreeningApplied" }, changed);
         }
 
         [Fact]

@@ -125,6 +125,7 @@ namespace Workbench.ViewModel
           return;
         m_document = value;
         OnPropertyChanged("Document");
+        OnPropertyChanged("IsScreeningApplied");
 
         // Raised after the property change notification, so listeners already see the new document
         // through Document.
