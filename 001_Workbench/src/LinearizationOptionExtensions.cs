@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using CSharp.Framework.Extensions;
@@ -41,9 +42,9 @@ namespace Workbench
                 return Enumerable.Repeat(-1.0, 256);
             }
 
-            // One double per line. Parsing is deferred until enumeration, so a bad line throws
-            // there.
-            return option.File.ReadAllLines().Select(double.Parse);
+            // One double per line, with a decimal point on any machine. Parsing is deferred until
+            // enumeration, so a bad line throws there.
+            return option.File.ReadAllLines().Select(o => double.Parse(o, CultureInfo.InvariantCulture));
         }
     }
 }

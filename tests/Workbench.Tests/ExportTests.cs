@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.IO;
 using CSharp.Raster;
@@ -42,6 +43,26 @@ namespace Workbench.Tests
             finally
             {
                 new TiffOutputViewModel(m_dialogs, new Raster8Bit(3, 2, 4)) { UseCompression = true, SplitChannels = false, Accepted = true };
+            }
+        }
+
+        [Fact]
+        public void CurveFilesAreReadWithADecimalPointOnAnyMachine()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                var file = new FileInfo(PathOf("curve.dat"));
+                File.WriteAllLines(file.FullName, new[] { "0.5", "254.25" });
+
+                var option = new LinearizationOption(m_dialogs, true, file, file.Directory);
+
+                Assert.Equal(new[] { 0.5, 254.25 }, option.ReadCurveData());
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
             }
         }
 

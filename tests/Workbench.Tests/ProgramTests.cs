@@ -38,6 +38,10 @@ namespace Workbench.Tests
             var data = GetScreeningData(appViewModel);
             Assert.Equal(new[] { 2, 3, 1, 1 }, new[] { data.weightRows, data.weightColumns, data.pixelColumn, data.dropCount });
             Assert.Equal(new[] { 0, 0, 7 / 16.0, 3 / 16.0, 5 / 16.0, 1 / 16.0 }, data.weights);
+
+            // An empty cache keeps the constructor's values, and the screener gets them too.
+            Settings.Default.CachedScreenSettings = "";
+            Assert.Equal(4, GetScreeningData(new AppViewModel(m_dialogs)).weightRows);
         }
 
         [Theory]

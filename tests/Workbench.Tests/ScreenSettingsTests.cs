@@ -111,6 +111,7 @@ namespace Workbench.Tests
             Assert.Contains("halftone.dropSizes = 3;", cpp.CppCode);
             Assert.Contains("halftone.weights[2] = 7; ", cpp.CppCode);
             Assert.Contains("halftone.useSerpentine = true;", cpp.CppCode);
+            Assert.Contains("weights\\cf2[2] = 7; ", settings.AsCppRtf());
             var eds = Assert.IsType<JawsExampleViewModel>(m_dialogs.ShownViewModels[1]);
             Assert.Contains("/Weights [ 0 0 7 0 0 3 5 1 0 ", eds.EDSParams);
             Assert.Contains("/Denominator 16\n  /UseSerpentine 1", eds.EDSParams);

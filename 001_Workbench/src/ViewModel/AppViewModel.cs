@@ -60,6 +60,8 @@ namespace Workbench.ViewModel
       // An empty cache leaves the constructor defaults, such as a drop count of 1.
       if (!string.IsNullOrEmpty(Settings.Default.CachedScreenSettings))
         ScreenSettings.InitFromXml(Settings.Default.CachedScreenSettings);
+      // Values that changed nothing raised no ValuesChanged, so the screener gets its data here.
+      m_screener.ScreeningData = new EdsData().InitFrom(ScreenSettings);
     }
 
     public ICommand OnOpenFile

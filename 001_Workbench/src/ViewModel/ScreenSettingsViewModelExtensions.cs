@@ -59,7 +59,7 @@ namespace Workbench.ViewModel
             for (var idx = 0; idx < 20; ++idx)
             {
                 cppCode += (idx % 5 == 0 ? @"\par" : "");
-                cppCode += $"halftone.\\cf4 weights\\cf2[{idx}] = {viewModel.WeightMatrix.Weights[idx].Value} ";
+                cppCode += $"halftone.\\cf4 weights\\cf2[{idx}] = {viewModel.WeightMatrix.Weights[idx].Value}; ";
             }
             cppCode += "halftone.\\cf4 useSerpentine\\cf2 = \\cf5 " + viewModel.UseSerpentine.ToString().ToLower() + ";\\cf2;\\par";
             cppCode += $"halftone.\\cf4 perturbation\\cf2 = {viewModel.Perturbation.ToString("N1", CultureInfo.InvariantCulture)};\\cf0\\f1\\fs22\\par";
