@@ -178,10 +178,10 @@ namespace Workbench.DocumentControls
             m_scrollViewer.MouseLeftButtonUp += ScrollViewerOnMouseUp;
             ZoomGestureHandler zoomGestureHandler = new ZoomGestureHandler(this);
 
-            // Gesture zoom is ignored until a layout exists, because anchoring needs one.
+            // Gesture zoom is ignored until a document is laid out, because anchoring needs a page.
             zoomGestureHandler.m_zoomChanged += (sender, args) =>
             {
-                if (m_pageLayout != null)
+                if (Document != null)
                 {
                     SetZoomWithPageAnchor(args.NewZoom);
                 }
@@ -308,8 +308,9 @@ namespace Workbench.DocumentControls
             {
                 return;
             }
-            // Handlers are added on every reload, and re-setting PageLayout reloads without
-            // removing them; UnRegisterDocument removes only one.
+            // Removed first, so a reload after re-setting PageLayout leaves one handler, which
+            // UnRegisterDocument removes.
+            Document.VisualsUpdated -= DocumentVisualsUpdated;
             Document.VisualsUpdated += DocumentVisualsUpdated;
             ClearPageControls();
             SetPageDataCount(Document.PageCount);
@@ -724,8 +725,9 @@ namespace Workbench.DocumentControls
         {
             StopDragging();
             // Without Ctrl, or without a document laid out to anchor on, the wheel keeps its normal
-            // scrolling; dragging still stops either way.
-            if (!KeyboardUtils.IsCtrlPressed || m_pageLayout == null)
+            // scrolling; dragging still stops either way. The scroll viewer's Loaded builds a layout
+            // before any document, so the document is what tells.
+            if (!KeyboardUtils.IsCtrlPressed || Document == null)
             {
                 return;
             }
@@ -770,7 +772,9 @@ namespace Workbench.DocumentControls
                 {
                     // Setting Zoom raises OnZoomPropertyChanged, which would call back into this
                     // method; m_changingZoom is already true here, so that callback does nothing.
-                    m_renderHints.Zoom = Zoom = newZoom;
+                    Zoom = newZoom;
+                    // The clipped zoom, which Zoom holds, rather than the value asked for.
+                    m_renderHints.Zoom = Zoom;
                     RenderHintChanged?.Invoke(this, m_renderHints);
                     UpdatePageLayout();
                 }
@@ -878,7 +882,7 @@ namespace Workbench.DocumentControls
             }
             // Zoom is applied before page bounds are read, so the bounds below already reflect the
             // new zoom.
-            Zoom = GetZoomForZoomTarget(zoomTarget);
+            Zoom = GetZoomForZoomTarget(zoomTarget, pageIndex);
             if (PageLayout.SinglePageView)
             {
                 NavigateToSinglePageLayout(pageIndex);
@@ -947,10 +951,10 @@ namespace Workbench.DocumentControls
 
         /// <summary>
         /// Percentage values are in percent, so 150 becomes a zoom of 1.5. Page width and height
-        /// targets divide the viewport size by the current page size. For example, an 800 px wide
+        /// targets divide the viewport size by the target page's size. For example, an 800 px wide
         /// viewport and a 400 wide page give 2.
         /// </summary>
-        private double GetZoomForZoomTarget(ZoomTarget zoomTarget)
+        private double GetZoomForZoomTarget(ZoomTarget zoomTarget, int pageIndex)
         {
             switch (zoomTarget.Zoom)
             {
@@ -959,11 +963,11 @@ namespace Workbench.DocumentControls
                 case ZoomTarget.ZoomType.PercentageAndPoint:
                     return zoomTarget.Percentage / 100d;
                 case ZoomTarget.ZoomType.PageWidth:
-                    return m_scrollViewer.GetViewport().Width / PageLayout.Document.GetPageSize(CurrentPageIndex).Width;
+                    return m_scrollViewer.GetViewport().Width / PageLayout.Document.GetPageSize(pageIndex).Width;
                 case ZoomTarget.ZoomType.PageHeight:
-                    return m_scrollViewer.GetViewport().Height / PageLayout.Document.GetPageSize(CurrentPageIndex).Height;
+                    return m_scrollViewer.GetViewport().Height / PageLayout.Document.GetPageSize(pageIndex).Height;
                 case ZoomTarget.ZoomType.WholePage:
-                    return GetZoomToFit(PageLayout.Document.GetPageSize(CurrentPageIndex).ToSize());
+                    return GetZoomToFit(PageLayout.Document.GetPageSize(pageIndex).ToSize());
                 case ZoomTarget.ZoomType.TargetRect:
                     return GetZoomToFit(zoomTarget.TargetRect.Size);
                 default:

@@ -44,9 +44,9 @@ namespace Workbench.DocumentControls
             m_hasVisual = true;
             // The render is deferred by 200 ms rather than run inline.
             m_renderDebounce.Request(TimeSpan.FromMilliseconds(200), RenderPage);
-            // Each call adds a handler, and UnloadVisual removes only one, so repeated loads
-            // without unloads stack handlers.
+            // Removed first, so repeated loads keep one handler, which UnloadVisual removes.
             if (m_renderHintSource != null) {
+                m_renderHintSource.RenderHintChanged -= OnRenderHintChanged;
                 m_renderHintSource.RenderHintChanged += OnRenderHintChanged;
             }
         }

@@ -131,9 +131,10 @@ namespace Workbench.DocumentControls.Selection
             if (!e.Canceled && DragOccurred(e)) {
                 OnDragEnd();
             }
-            // Cleared in every case so the next arrange shows the element's stored bounds instead
-            // of a drag preview.
+            // Cleared in every case, and an arrange asked for, so the handles show the element's
+            // stored bounds instead of a drag preview.
             m_currentDrag = Drag.None;
+            InvalidateArrange();
         }
 
         protected virtual void OnDragEnd() {
