@@ -73,7 +73,7 @@ namespace Workbench.Commands
           // Registered for deletion only after the conversion succeeds.
           var temp = new TempFile(".tif", true);
           var converterPath = Path.Combine(Path.GetDirectoryName(Assembly.GetCallingAssembly().Location), "MakoConvertToTiff.exe");
-          using (var makeMyDayProcess = new Process())
+          using (var converterProcess = new Process())
           {
             // The arguments are source, target and 600, with the ICC profile from the preferences
             // added when one is set.
@@ -81,7 +81,7 @@ namespace Workbench.Commands
             if (!string.IsNullOrWhiteSpace(Settings.Default.IccProfile))
               args += $" \"{Settings.Default.IccProfile}\"";
 
-            if (makeMyDayProcess.StartAndCaptureOutput(converterPath, args) == null)
+            if (converterProcess.StartAndCaptureOutput(converterPath, args) == null)
               return null;
 
             fileInfo = temp.File;

@@ -38,7 +38,7 @@ namespace Workbench.Model
         public virtual IRaster<byte> GetRaster()
         {
             // The file is read only once per document instance.
-            return m_raster ?? (m_raster = (IRaster<byte>)TiffRaster.CreateFromFile(m_fileInfo, false));
+            return m_raster ?? (m_raster = TiffRaster.CreateFromFile(m_fileInfo, false));
         }
 
         protected void OnVisualsUpdated()
