@@ -56,9 +56,9 @@ namespace Workbench.ViewModel
             cppCode += $"halftone.\\cf4 denominator\\cf2 = {viewModel.WeightMatrix.Denominator};\\par";
             // All 20 stored weights are written in storage order, unused cells included, with a
             // paragraph break before every fifth.
-            for (var idx = 0; idx < 20; ++idx)
+            for (var idx = 0; idx < viewModel.WeightMatrix.MaxRows * viewModel.WeightMatrix.MaxColumns; ++idx)
             {
-                cppCode += (idx % 5 == 0 ? @"\par" : "");
+                cppCode += (idx % viewModel.WeightMatrix.MaxColumns == 0 ? @"\par" : "");
                 cppCode += $"halftone.\\cf4 weights\\cf2[{idx}] = {viewModel.WeightMatrix.Weights[idx].Value}; ";
             }
             cppCode += "halftone.\\cf4 useSerpentine\\cf2 = \\cf5 " + viewModel.UseSerpentine.ToString().ToLower() + ";\\cf2;\\par";
@@ -76,9 +76,9 @@ namespace Workbench.ViewModel
             cppCode += $"\nhalftone.columns = {viewModel.WeightMatrix.ColumnCount};";
             cppCode += $"\nhalftone.pixelColumn = {viewModel.WeightMatrix.PixelColumn};";
             cppCode += $"\nhalftone.denominator = {viewModel.WeightMatrix.Denominator};";
-            for (var idx = 0; idx < 20; ++idx)
+            for (var idx = 0; idx < viewModel.WeightMatrix.MaxRows * viewModel.WeightMatrix.MaxColumns; ++idx)
             {
-                cppCode += (idx % 5 == 0 ? "\n" : "");
+                cppCode += (idx % viewModel.WeightMatrix.MaxColumns == 0 ? "\n" : "");
                 cppCode += $"halftone.weights[{idx}] = {viewModel.WeightMatrix.Weights[idx].Value}; ";
             }
             cppCode += "\nhalftone.useSerpentine = " + viewModel.UseSerpentine.ToString().ToLower() + ";";
@@ -103,7 +103,7 @@ namespace Workbench.ViewModel
 
             edsParams += "\n  /Weights [ ";
             // Writes the full 4×5 storage array, not just the active block.
-            for (var idx = 0; idx < 20; ++idx)
+            for (var idx = 0; idx < viewModel.WeightMatrix.MaxRows * viewModel.WeightMatrix.MaxColumns; ++idx)
             {
                 edsParams += $"{viewModel.WeightMatrix.Weights[idx].Value} ";
             }
